@@ -50,8 +50,7 @@ public class Character : MonoBehaviour
 				return i;
 		}
 
-		// -1 means no portrait with that name; ChangePortrait treats it as "show none", but
-		// SetPortraitForce with hide false would index out of range.
+		// -1 means no portrait with that name: every method then shows none.
 		return -1;
 	}
 
@@ -69,7 +68,7 @@ public class Character : MonoBehaviour
 		}
 
 		// показываем требуемый
-		if (!hide)
+		if (!hide && m_currentPortraitId >= 0)
 			m_Portraits[m_currentPortraitId].CrossFadeAlpha(1, 0, false);
 	}
 
@@ -157,7 +156,8 @@ public class Character : MonoBehaviour
 	// показать
 	public void ShowCharacter()
 	{
-		m_Portraits[m_currentPortraitId].CrossFadeAlpha(1, CHANGE_SPEED, false);
+		if (m_currentPortraitId >= 0)
+			m_Portraits[m_currentPortraitId].CrossFadeAlpha(1, CHANGE_SPEED, false);
 	}
 	//------------------------------------------------------------------------
 	// / текст /

@@ -1,0 +1,7 @@
+using System;
+
+// цитата диалога
+[Serializable]
+public class Speech
+{
+}
