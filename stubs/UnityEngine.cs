@@ -150,7 +150,7 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform Find(string childName) => children.Find(child => child.name == childName);
 
-		public Vector3 lossyScale => parentField == null ? localScale : Scale(parentField.lossyScale, localScale);
+		internal Vector3 lossyScale => parentField == null ? localScale : Scale(parentField.lossyScale, localScale);
 
 		public Vector3 position
 		{

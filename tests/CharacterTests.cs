@@ -11,6 +11,7 @@ public class CharacterTests
 	float[] Portraits() => _speaker.m_Portraits.Select(p => p.color.a).ToArray();
 	Transform Bubble() => _speaker.transform.Find("BubblePlace").Find("big");
 	float BubbleAlpha() => Bubble().GetComponent<CanvasGroup>().alpha;
+	static float Mirror(Transform node) => node == null ? 1 : node.localScale.x * Mirror(node.parent);
 
 	[Fact]
 	public void PortraitsAreSetChangedShownAndHidden()
@@ -102,8 +103,8 @@ public class CharacterTests
 		_speaker.InitCharacter("calm");
 		_speaker.Flip();
 		_speaker.ShowText("Hello", "big");
-		Assert.Equal(-1, Bubble().lossyScale.x);
+		Assert.Equal(-1, Mirror(Bubble()));
 		Assert.Equal(-1, Bubble().Find("Text").localScale.x);
-		Assert.Equal(1, Bubble().Find("Text").lossyScale.x);
+		Assert.Equal(1, Mirror(Bubble().Find("Text")));
 	}
 }
