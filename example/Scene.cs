@@ -85,12 +85,20 @@ public static class Scene
 			character.m_PortraitsNames.Add(portrait);
 		}
 
-		GameObject bubble							= Node("Bubble", null);
+		character.m_SmallBubblePrefab				= Bubble("SmallBubble");
+		character.m_BigBubblePrefab					= Bubble("BigBubble");
+		return character;
+	}
+
+	// префаб облачка: подложка со своей картинкой и текст
+	static GameObject Bubble(string art)
+	{
+		GameObject bubble							= Node(art, null);
 		DialogBubble dialogBubble					= bubble.AddComponent<DialogBubble>();
 		dialogBubble.m_canvasGroup					= bubble.AddComponent<CanvasGroup>();
 		dialogBubble.m_Back							= Add<Image>("Back", bubble).gameObject;
+		dialogBubble.m_Back.GetComponent<Image>().sprite	= Art(art);
 		dialogBubble.m_Text							= Add<Text>("Text", bubble);
-		character.m_BigBubblePrefab					= bubble;
-		return character;
+		return bubble;
 	}
 }

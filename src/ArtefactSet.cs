@@ -95,13 +95,13 @@ public class ArtefactSet : MonoBehaviour
 			Image silhouetteImage	= requiredSlot.Find("SilhouetteImage").GetComponent<Image>();
 			Image itemImage			= group.Find("ItemImage").GetComponent<Image>();
 
-			silhouetteImage.SetNativeSize();
 			// Sprite names are built from the ItemType name, so the atlas must hold
 			// "Slot_<type>.png" and "<type>.png" for every required item.
 			silhouetteImage.sprite	= Singleton<GameManager>.Instance.AtlasFramesCache.CreateSpriteFromAtlas("art/items/items_atlas", "Slot_" + _data.RequiredItems[i] + ".png");
+			silhouetteImage.SetNativeSize();
 
-			itemImage.SetNativeSize();
 			itemImage.sprite		= Singleton<GameManager>.Instance.AtlasFramesCache.CreateSpriteFromAtlas("art/items/items_atlas", _data.RequiredItems[i] + ".png");
+			itemImage.SetNativeSize();
 
 			requiredSlot.GetComponent<PopupTrigger>().SetTextId(_data.RequiredItems[i].ToString());
 		}

@@ -117,6 +117,8 @@ public class Character : MonoBehaviour
 	// сразу спрятать
 	public void HideCharacterForce()
 	{
+		StopAllCoroutines();																		// смена текста не вернет облачко
+
 		for (int i = 0; i < m_Portraits.Count; i++)
 		{
 			m_Portraits[i].CrossFadeAlpha(0, 0, false);
@@ -129,6 +131,8 @@ public class Character : MonoBehaviour
 	// плавно спрятать
 	public void HideCharacter()
 	{
+		StopAllCoroutines();																		// смена текста не вернет облачко
+
 		for (int i = 0; i < m_Portraits.Count; i++)
 		{
 			m_Portraits[i].CrossFadeAlpha(0, CHANGE_SPEED, false);
@@ -171,20 +175,20 @@ public class Character : MonoBehaviour
 			return;
 
 		GameObject bubble										= null;
-		bubble													= Instantiate(m_BigBubblePrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+		bubble													= Instantiate(bubbleSize == "small" ? m_SmallBubblePrefab : m_BigBubblePrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 
 		bubble.name												= bubbleSize;
 		m_Bubble												= bubble.GetComponent<DialogBubble>();
 		m_Bubble.InitBubble();
 
+		m_Bubble.transform.SetParent(m_bubblePlace, true);
+		m_Bubble.transform.localScale							= new Vector3(1, 1, 1);
+		m_Bubble.transform.localPosition						= new Vector3(0, 0, 0);
+
 		// A new bubble starts unflipped, so it is flipped to match a character that already faces
 		// the other way.
 		if (m_fliped == true)
 			m_Bubble.Flip();
-
-		m_Bubble.transform.SetParent(m_bubblePlace, true);
-		m_Bubble.transform.localScale							= new Vector3(1, 1, 1);
-		m_Bubble.transform.localPosition						= new Vector3(0, 0, 0);
 
 		// Keeps the bubble drawn above the portraits.
 		m_bubblePlace.SetAsLastSibling();

@@ -98,11 +98,17 @@ namespace UnityEngine
 			Engine.After(time, () => Call(methodName));
 		}
 
+		int stops;
+
 		// идет до первого yield, WaitForSeconds продолжает его по прошествии времени
-		public void StartCoroutine(IEnumerator routine)
+		public void StartCoroutine(IEnumerator routine) => Resume(routine, stops);
+
+		public void StopAllCoroutines() => stops++;
+
+		void Resume(IEnumerator routine, int run)
 		{
-			if (routine.MoveNext())
-				Engine.After((routine.Current as WaitForSeconds)?.seconds ?? 0, () => StartCoroutine(routine));
+			if (run == stops && routine.MoveNext())
+				Engine.After((routine.Current as WaitForSeconds)?.seconds ?? 0, () => Resume(routine, run));
 		}
 
 		internal void Call(string method)

@@ -11,7 +11,6 @@ public class CharacterTests
 	float[] Portraits() => _speaker.m_Portraits.Select(p => p.color.a).ToArray();
 	Transform Bubble() => _speaker.transform.Find("BubblePlace").Find("big");
 	float BubbleAlpha() => Bubble().GetComponent<CanvasGroup>().alpha;
-	static float Mirror(Transform node) => node == null ? 1 : node.localScale.x * Mirror(node.parent);
 
 	[Fact]
 	public void PortraitsAreSetChangedShownAndHidden()
@@ -55,6 +54,11 @@ public class CharacterTests
 	[Fact]
 	public void ShowTextUsesOneBubbleAndChangesTheTextAfterTheFadeOut()
 	{
+		Character small					= Scene.Speaker();
+		small.InitCharacter("calm");
+		small.ShowText("Hi", "small");
+		Assert.Equal("SmallBubble", Scene.Child<Image>(small.transform, "BubblePlace", "small", "Back").sprite.name);
+
 		_speaker.InitCharacter("calm");
 		Assert.False(_speaker.HideBubble());
 		_speaker.ShowText("Hello", "big");
@@ -98,13 +102,15 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void ABubbleMadeAfterAFlipStartsFlippedWithItsTextReadable()
+	public void ABubbleMadeAfterAFlipStartsFlippedAndFlipsBackWithTheSpeaker()
 	{
 		_speaker.InitCharacter("calm");
 		_speaker.Flip();
 		_speaker.ShowText("Hello", "big");
-		Assert.Equal(-1, Mirror(Bubble()));
+		Assert.Equal(-1, Bubble().localScale.x);
 		Assert.Equal(-1, Bubble().Find("Text").localScale.x);
-		Assert.Equal(1, Mirror(Bubble().Find("Text")));
+		_speaker.Flip();
+		Assert.Equal(1, Bubble().localScale.x);
+		Assert.Equal(1, Bubble().Find("Text").localScale.x);
 	}
 }
