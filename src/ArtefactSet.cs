@@ -81,8 +81,8 @@ public class ArtefactSet : MonoBehaviour
 		if (_data.RequiredItems.Count == 10) width *= 2f;
 		for (int i = 0; i < _data.RequiredItems.Count; i++)
 		{
-			GameObject killerSlot	= Instantiate(ArtefactRequiredSlotPrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-			Transform requiredSlot	= killerSlot.transform;
+			GameObject slotObject	= Instantiate(ArtefactRequiredSlotPrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+			Transform requiredSlot	= slotObject.transform;
 			requiredSlot.parent		= transform;
 			requiredSlot.SetAsLastSibling();
 			// Items wrap every five: index 7 lands at column 2 (7 % 5) of row 1 (7 / 5), i.e. 150
@@ -106,8 +106,8 @@ public class ArtefactSet : MonoBehaviour
 			requiredSlot.GetComponent<PopupTrigger>().SetTextId(_data.RequiredItems[i].ToString());
 		}
 
-		GameObject killerRewardSlot	= Instantiate(ArtefactRewardSlotPrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-		RewardSlot					= killerRewardSlot.transform;
+		GameObject rewardSlotObject	= Instantiate(ArtefactRewardSlotPrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+		RewardSlot					= rewardSlotObject.transform;
 		RewardSlot.parent			= transform;
 		RewardSlot.SetAsLastSibling();
 		// Integer division centres the reward slot vertically: 10 items give 10/5/2 = 1, so y =
@@ -518,15 +518,15 @@ public class ArtefactSet : MonoBehaviour
 	// add treasure icon
 	private GameObject addTreasureImage(Vector3 pos, string iconName)
 	{
-		GameObject temp																= new GameObject();
-		temp.name																	= "_iconTreasure";
+		GameObject icon																= new GameObject();
+		icon.name																	= "_iconTreasure";
 
-		CanvasGroup cg																= temp.AddComponent<CanvasGroup>();
+		CanvasGroup cg																= icon.AddComponent<CanvasGroup>();
 		cg.blocksRaycasts															= false;
 
-		temp.transform.parent														= gameObject.transform;
-		RectTransform rectTransform													= temp.AddComponent<RectTransform>();
-		Image img																	= temp.AddComponent<Image>();
+		icon.transform.parent														= gameObject.transform;
+		RectTransform rectTransform													= icon.AddComponent<RectTransform>();
+		Image img																	= icon.AddComponent<Image>();
 
 		if (iconName == "Gold")
 			img.sprite																= GoldBarReward;
@@ -558,7 +558,7 @@ public class ArtefactSet : MonoBehaviour
 		rectTransform.anchoredPosition3D											= pos;
 		img.SetNativeSize();
 		img.transform.localScale													= new Vector3(1, 1, 1);
-		return temp;
+		return icon;
 	}
 
 	void Start()
