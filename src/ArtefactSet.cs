@@ -174,9 +174,8 @@ public class ArtefactSet : MonoBehaviour
 			checkmarkImage.transform.localScale = new Vector3(0, 0, 0);
 			string rewardInfo				= _data.RewardInfo;
 			rewardCountText.text			= rewardInfo;
-			RewardType type					= _data.Reward;
 			Sprite sprite					= null;
-			switch (type)
+			switch (_data.Reward)
 			{
 				case RewardType.RT_Gold:
 					// RewardSprites order is fixed: 0 gold, 1 phoenix feather, 2 gold key, 3 slot
@@ -191,12 +190,12 @@ public class ArtefactSet : MonoBehaviour
 					string itemName			= words[0];
 					if (itemName == "PhoenixFeather")
 					{
-						rewardCountText.text = words[1].ToString();
+						rewardCountText.text = words[1];
 						sprite				= RewardSprites[1];
 					}
 					if (itemName == "GoldKey")
 					{
-						rewardCountText.text = words[1].ToString();
+						rewardCountText.text = words[1];
 						sprite				= RewardSprites[2];
 					}
 					break;

@@ -174,8 +174,7 @@ public class Character : MonoBehaviour
 		if (m_Bubble != null)
 			return;
 
-		GameObject bubble										= null;
-		bubble													= Instantiate(bubbleSize == "small" ? m_SmallBubblePrefab : m_BigBubblePrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+		GameObject bubble										= Instantiate(bubbleSize == "small" ? m_SmallBubblePrefab : m_BigBubblePrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 
 		bubble.name												= bubbleSize;
 		m_Bubble												= bubble.GetComponent<DialogBubble>();
